@@ -1,0 +1,34 @@
+using System;
+using System.Threading.Tasks;
+using System.Windows.Forms;
+using Newtonsoft.Json;
+
+namespace AutoStagement
+{
+    public partial class Form1 : Form
+    {
+        #region Method
+        public async Task<string> Authen_GetToken(string username, string password)
+        {
+            try
+            {
+                var data = new LoginUser { username = username, password = password };
+                string jsonin = JsonConvert.SerializeObject(data);
+                var response = await SendRequest(jsonin, authen_authurl);
+                var jordan = JsonConvert.DeserializeObject<dynamic>(response);
+                hcode = jordan.principal.org.code;
+                province_code = jordan.principal.org.province.id;
+                zone_code = jordan.principal.org.province.zone.id;
+
+                return response;
+            }
+            catch (Exception ex)
+            {
+                Console.WriteLine(ex.Message);
+                return "";
+            }
+        }
+        #endregion
+
+    }
+}
