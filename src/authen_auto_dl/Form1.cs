@@ -11,6 +11,7 @@ using System.Globalization;
 using Microsoft.Win32;
 using System.ComponentModel;
 using System.Data;
+using System.Security.Cryptography.X509Certificates;
 
 namespace AutoStagement
 {
@@ -43,7 +44,6 @@ namespace AutoStagement
         private System.Windows.Forms.ComboBox comboBox3;
         private System.Windows.Forms.ComboBox comboBox2;
 
-        static string authurl = "https://authenservice.nhso.go.th/authencode/api/login";
         private string UserToken = "";
         private string SeasonIDKey = "";
         private string Authen_UserToken = "";
@@ -255,6 +255,15 @@ namespace AutoStagement
             });
             return false;
         }        
+        private string Certificate_Thumbprint => Properties.Settings.Default.Certificate_Thumbprint;
+        public static X509Certificate2 GetCertificateByThumbprint(string thumbprint)
+        {
+            var store = new X509Store(StoreName.My, StoreLocation.CurrentUser);
+            store.Open(OpenFlags.ReadOnly);
+            var found = store.Certificates.Find(X509FindType.FindByThumbprint, thumbprint, false);
+            store.Close();
+            return found.Count > 0 ? found[0] : null;
+        }
         public async Task<string> SendRequest(string Data, string Url)
         {
             var sw = Stopwatch.StartNew();
