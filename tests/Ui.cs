@@ -23,5 +23,11 @@ namespace AutoStagement.Tests
         // Under Mono the program's C:\TEMP\...\ paths are plain names in the working directory.
         public static string[] Saved(string prefix) =>
             Directory.GetFiles(".").Select(Path.GetFileName).Where(f => f.StartsWith(prefix)).OrderBy(f => f).ToArray();
+
+        public static void Clear(string prefix)
+        {
+            foreach (var file in Saved(prefix))
+                File.Delete(file);
+        }
     }
 }

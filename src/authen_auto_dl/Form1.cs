@@ -147,7 +147,7 @@ namespace AutoStagement
                 await GetRepList(StartDate, EndDate);
                 break;
             }
-            return true;
+            return UserToken.Length > 1;
         }
         public async Task<bool> Get_StageMent_Report()
         {
@@ -171,7 +171,7 @@ namespace AutoStagement
                 await GetStageMentList();
                 break;
             }
-            return true;
+            return UserToken.Length > 1;
         }
         public async Task<string> Get_file_Authen_report(string cookies, string date)
         {

@@ -1,0 +1,60 @@
+using System;
+using System.IO;
+using System.Threading.Tasks;
+using System.Windows.Forms;
+using Xunit;
+using static AutoStagement.Tests.Ui;
+
+namespace AutoStagement.Tests
+{
+    /// <summary>The download jobs against the NHSO stand-in's sample data (stubs/nhso/sample.json).</summary>
+    public class DownloadTests
+    {
+        const string Rep = "C:\\TEMP\\REP\\REP_report_";
+        const string Stmt = "C:\\TEMP\\STMT\\Stmt_";
+
+        static Form1 LogIn(string password, string mode, int startDay, int endDay)
+        {
+            var form = Open();
+            Find<TextBox>(form, "textBox_Username").Text = "demo";
+            Find<TextBox>(form, "textBox_Password").Text = password;
+            Find<ComboBox>(form, "comboBox1").SelectedItem = mode;
+            Find<DateTimePicker>(form, "dateTimePicker_start").Value = new DateTime(2026, 11, startDay);
+            Find<DateTimePicker>(form, "dateTimePicker_end").Value = new DateTime(2026, 11, endDay);
+            return form;
+        }
+
+        [Fact]
+        public async Task Rep_saves_the_dataStatus_1_uploads_sent_in_the_range_and_skips_loaded_ones_when_ticked()
+        {
+            using (var form = LogIn("demo1234", "REP", 2, 5))
+            {
+                Clear(Rep);
+                Assert.True(await form.Get_Rep_Report());
+                Assert.Equal(new[] { Rep + "6911002.xls", Rep + "6911004.xls", Rep + "6911006.xls" }, Saved(Rep));
+                Assert.Contains("\t10999_REP_20261102_01.ECLAIM\t", File.ReadAllText(Rep + "6911002.xls"));
+                Assert.Contains("\t10999_REP_20261103_02.ECLAIM\t", File.ReadAllText(Rep + "6911004.xls"));
+                Assert.Contains("\t10999_REP_20261104_01.ECLAIM\t", File.ReadAllText(Rep + "6911006.xls"));
+                Assert.Equal("3", Find<Label>(form, "label_s").Text);
+
+                Clear(Rep);
+                Find<CheckBox>(form, "checkBox_rep_duplicate").Checked = true;
+                Assert.True(await form.Get_Rep_Report());
+                Assert.Equal(new[] { Rep + "6911002.xls", Rep + "6911006.xls" }, Saved(Rep));
+            }
+        }
+
+        [Fact]
+        public async Task Wrong_password_fails_the_login_and_saves_nothing()
+        {
+            Clear(Rep);
+            Clear(Stmt);
+            using (var form = LogIn("wrong", "REP", 2, 5))
+                Assert.False(await form.Get_Rep_Report());
+            using (var form = LogIn("wrong", "Stagement", 2, 2))
+                Assert.False(await form.Get_StageMent_Report());
+            Assert.Empty(Saved(Rep));
+            Assert.Empty(Saved(Stmt));
+        }
+    }
+}
