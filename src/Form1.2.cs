@@ -42,7 +42,7 @@ namespace AutoStagement
                 }
                 else if (comboBox2.SelectedItem.ToString() == "HPV")
                 {
-                    if (comboBox3.SelectedItem.ToString() == "พึ่งรับ")
+                    if (comboBox3.SelectedItem.ToString() == "1.พึ่งรับ")
                     {
                         type = "1";
                     }
@@ -56,7 +56,7 @@ namespace AutoStagement
                 }
                 else if (comboBox2.SelectedItem.ToString() == "OP43")
                 {
-                    if (comboBox3.SelectedItem.ToString() == "พึ่งรับ")
+                    if (comboBox3.SelectedItem.ToString() == "1.พึ่งรับ")
                     {
                         type = "1";
                     }

@@ -45,6 +45,24 @@ namespace AutoStagement.Tests
         }
 
         [Fact]
+        public async Task Statement_saves_the_chosen_scheme_and_type_of_the_start_month()
+        {
+            using (var form = LogIn("demo1234", "Stagement", 2, 2))
+            {
+                Clear(Stmt);
+                Assert.True(await form.Get_StageMent_Report());
+                Assert.Equal(new[] { Stmt + "UCS_10P261101.xls" }, Saved(Stmt));
+                Assert.Contains("\t10P261101\t", File.ReadAllText(Stmt + "UCS_10P261101.xls"));
+
+                Clear(Stmt);
+                Find<ComboBox>(form, "comboBox2").SelectedItem = "HPV";
+                Assert.Equal("1.พึ่งรับ", Find<ComboBox>(form, "comboBox3").SelectedItem);
+                Assert.True(await form.Get_StageMent_Report());
+                Assert.Equal(new[] { Stmt + "HPV_HPV202611R.xls" }, Saved(Stmt));
+            }
+        }
+
+        [Fact]
         public async Task Wrong_password_fails_the_login_and_saves_nothing()
         {
             Clear(Rep);
