@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using Xunit;
@@ -10,11 +11,13 @@ namespace AutoStagement.Tests
     /// <summary>The download jobs against the NHSO stand-in's sample data (stubs/nhso/sample.json).</summary>
     public class DownloadTests
     {
+        const string Authen = "C:\\TEMP\\AUTHENCODE\\AuthenCode_report_";
         const string Rep = "C:\\TEMP\\REP\\REP_report_";
         const string Stmt = "C:\\TEMP\\STMT\\Stmt_";
 
         static Form1 LogIn(string password, string mode, int startDay, int endDay)
         {
+            Properties.Settings.Default["Certificate_Thumbprint"] = Environment.GetEnvironmentVariable("NHSO_CLIENT_THUMBPRINT");
             var form = Open();
             Find<TextBox>(form, "textBox_Username").Text = "demo";
             Find<TextBox>(form, "textBox_Password").Text = password;
@@ -22,6 +25,21 @@ namespace AutoStagement.Tests
             Find<DateTimePicker>(form, "dateTimePicker_start").Value = new DateTime(2026, 11, startDay);
             Find<DateTimePicker>(form, "dateTimePicker_end").Value = new DateTime(2026, 11, endDay);
             return form;
+        }
+
+        [Fact]
+        public async Task Authen_report_saves_each_day_of_the_range_with_that_days_records()
+        {
+            string[] Codes(string day) => File.ReadAllLines(Authen + day + ".xlsx").Select(l => l.Split('\t').Last()).ToArray();
+            using (var form = LogIn("demo1234", "Authen Report", 2, 4))
+            {
+                Clear(Authen);
+                Assert.True(await form.Get_authenreport_shedule());
+                Assert.Equal(new[] { "PP1000000001", "PP1000000002" }, Codes("2026-11-02"));
+                Assert.Equal(new[] { "PP1000000004" }, Codes("2026-11-03"));
+                Assert.Equal(new[] { "PP1000000005" }, Codes("2026-11-04"));
+                Assert.Equal(3, Saved(Authen).Length);
+            }
         }
 
         [Fact]
@@ -65,12 +83,16 @@ namespace AutoStagement.Tests
         [Fact]
         public async Task Wrong_password_fails_the_login_and_saves_nothing()
         {
+            Clear(Authen);
             Clear(Rep);
             Clear(Stmt);
+            using (var form = LogIn("wrong", "Authen Report", 2, 4))
+                Assert.False(await form.Get_authenreport_shedule());
             using (var form = LogIn("wrong", "REP", 2, 5))
                 Assert.False(await form.Get_Rep_Report());
             using (var form = LogIn("wrong", "Stagement", 2, 2))
                 Assert.False(await form.Get_StageMent_Report());
+            Assert.Empty(Saved(Authen));
             Assert.Empty(Saved(Rep));
             Assert.Empty(Saved(Stmt));
         }

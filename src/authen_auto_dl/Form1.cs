@@ -282,6 +282,7 @@ namespace AutoStagement
                 {
                     var streamReader = new StreamReader(httpResponse.GetResponseStream() ?? throw new InvalidOperationException());
                     response = streamReader.ReadToEnd();
+                    SeasonIDKey = httpResponse.Headers.Get("Set-Cookie");
                 }
 
                 sw.Stop();
