@@ -36,7 +36,7 @@ class Handler(BaseHTTPRequestHandler):
         self.end_headers()
         self.wfile.write(body)
 
-    def json(self, value, headers=()):
+    def send_json(self, value, headers=()):
         self.reply(200, json.dumps(value, ensure_ascii=False).encode("utf-8"),
                    (("Content-Type", "application/json"),) + tuple(headers))
 
@@ -57,27 +57,27 @@ class Handler(BaseHTTPRequestHandler):
             if path.startswith("/authencode"):
                 sessions[key] = user
                 org = {"code": user["hcode"], "province": {"id": user["provinceId"], "zone": {"id": user["zoneId"]}}}
-                return self.json({"principal": {"org": org}}, [("Set-Cookie", "SESSION=" + key + "; Path=/; HttpOnly")])
+                return self.send_json({"principal": {"org": org}}, [("Set-Cookie", "SESSION=" + key + "; Path=/; HttpOnly")])
             tokens[key] = user
-            return self.json({"token": key})
+            return self.send_json({"token": key})
         user = tokens.get(self.headers.get("Authorization", "").replace("Bearer ", "", 1))
         if not user:
             return self.reply(401)
         if path == "/Client/backend/api/auth/info":
             hospital = {"hcode": user["hcode"], "provinceId": user["provinceId"], "hname": user["hname"]}
-            return self.json({"user": {"fullName": user["fullName"], "hmain": {"refHospital": hospital}}})
+            return self.send_json({"user": {"fullName": user["fullName"], "hmain": {"refHospital": hospital}}})
         if path == "/Client/backend/api/center/m-uploads/search":
             low = body["where"][0]["greaterThanOrEqualTo"]["value"]
             high = body["where"][1]["lessThan"]["value"]
             found = sorted((u for u in data["uploads"] if u["hcode"] == body["hcode"] and low <= u["sendDate"][:10] < high),
                            key=lambda u: -u["uploadId"])
             page, size = body["page"], body["size"]
-            return self.json({"totalPage": -(-len(found) // size), "totalSize": len(found),
+            return self.send_json({"totalPage": -(-len(found) // size), "totalSize": len(found),
                               "data": found[page * size:(page + 1) * size]})
         if path == "/Client/backend/api/service/statements/search":
             model = body["statementModel"]
             keys = ("gmonth", "personType") if model["serviceToken"] == "ucs" else ("flag",)
-            return self.json([s for s in data["statements"]
+            return self.send_json([s for s in data["statements"]
                               if s["serviceToken"] == model["serviceToken"] and s["hcode"] == body["hcode"]
                               and str(s.get("gyear", s.get("valueGyear"))) == str(model["gyear"])
                               and all(s[k] == model[k] for k in keys)])
@@ -103,7 +103,9 @@ class Handler(BaseHTTPRequestHandler):
                 return self.reply(401)
             return self.reply(200, rows(a for a in data["authen"] if a["hcode"] == user["hcode"]
                                         and query["claimDateFrom"] <= a["claimDate"] <= query["claimDateTo"]))
-        self.reply(200, rows(found)) if found else self.reply(404)
+        if found:
+            return self.reply(200, rows(found))
+        self.reply(404)
 
 
 ThreadingHTTPServer(("127.0.0.1", int(port)), Handler).serve_forever()
