@@ -73,14 +73,14 @@ class Handler(BaseHTTPRequestHandler):
                            key=lambda u: -u["uploadId"])
             page, size = body["page"], body["size"]
             return self.send_json({"totalPage": -(-len(found) // size), "totalSize": len(found),
-                              "data": found[page * size:(page + 1) * size]})
+                                   "data": found[page * size:(page + 1) * size]})
         if path == "/Client/backend/api/service/statements/search":
             model = body["statementModel"]
             keys = ("gmonth", "personType") if model["serviceToken"] == "ucs" else ("flag",)
             return self.send_json([s for s in data["statements"]
-                              if s["serviceToken"] == model["serviceToken"] and s["hcode"] == body["hcode"]
-                              and str(s.get("gyear", s.get("valueGyear"))) == str(model["gyear"])
-                              and all(s[k] == model[k] for k in keys)])
+                                   if s["serviceToken"] == model["serviceToken"] and s["hcode"] == body["hcode"]
+                                   and str(s.get("gyear", s.get("valueGyear"))) == str(model["gyear"])
+                                   and all(s[k] == model[k] for k in keys)])
         self.reply(404)
 
     def do_GET(self):
