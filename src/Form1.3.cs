@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Net;
+using System.Security.Cryptography;
 using System.Text;
 using System.Threading.Tasks;
 using System.Windows.Forms;
@@ -40,7 +41,7 @@ namespace AutoStagement
                 if (this.textBox_Username.Text.Length <= 1 && this.textBox_Password.Text.Length <= 1)
                     return;
                 this.set_registry("username", this.textBox_Username.Text);
-                this.set_registry("password", this.textBox_Password.Text);
+                this.set_registry("password", Convert.ToBase64String(ProtectedData.Protect(Encoding.UTF8.GetBytes(this.textBox_Password.Text), null, DataProtectionScope.CurrentUser)));
             }
             else
                 this.set_registry("checkBox_lock_user", "false");
@@ -83,7 +84,7 @@ namespace AutoStagement
                 if (registryKey2.GetValue("password") == null)
                     registryKey2.SetValue("password", (object) this.textBox_Password.Text);
                 else if (registryKey2.GetValue("password").ToString().Length > 1)
-                    this.textBox_Password.Text = registryKey2.GetValue("password").ToString();
+                    this.textBox_Password.Text = Encoding.UTF8.GetString(ProtectedData.Unprotect(Convert.FromBase64String(registryKey2.GetValue("password").ToString()), null, DataProtectionScope.CurrentUser));
                 else
                     registryKey2.SetValue("password", (object) this.textBox_Password.Text);
             }

@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using System.Windows.Forms;
+using Microsoft.Win32;
 using Xunit;
 using static AutoStagement.Tests.Ui;
 
@@ -51,6 +52,8 @@ namespace AutoStagement.Tests
                 Find<TextBox>(form, "textBox_Password").Text = "demo1234";
                 Find<CheckBox>(form, "checkBox_lock_user").Checked = true;
             }
+            using (var key = Registry.LocalMachine.OpenSubKey("Software\\NhsoAuto"))
+                Assert.NotEqual("demo1234", key.GetValue("password"));
             using (var next = Open())
             {
                 var username = Find<TextBox>(next, "textBox_Username");
