@@ -12,8 +12,11 @@ namespace AutoStagement
         {
             try
             {
-                string result = await SendPostRequest("{\"page\":0,\"size\":3000,\"where\":[{\"name\":\"sendDate\",\"type\":\"date\",\"greaterThanOrEqualTo\":{\"value\":\"" + SDate + "\"}},{\"name\":\"sendDate\",\"type\":\"date\",\"lessThan\":{\"value\":\"" + EDate + "\"}}],\"sort\":[{\"name\":\"uploadId\",\"type\":\"DESC\"}],\"isCount\":true,\"hcode\":\"" + hcode + "\"}", RepUrl, UserToken);
+                Func<int, Task<string>> search = page => SendPostRequest("{\"page\":" + page + ",\"size\":3000,\"where\":[{\"name\":\"sendDate\",\"type\":\"date\",\"greaterThanOrEqualTo\":{\"value\":\"" + SDate + "\"}},{\"name\":\"sendDate\",\"type\":\"date\",\"lessThan\":{\"value\":\"" + EDate + "\"}}],\"sort\":[{\"name\":\"uploadId\",\"type\":\"DESC\"}],\"isCount\":true,\"hcode\":\"" + hcode + "\"}", RepUrl, UserToken);
+                string result = await search(0);
                 dynamic jsonObject = JsonConvert.DeserializeObject(result);
+                for (int page = 1; page < (int)jsonObject.totalPage; page++)
+                    jsonObject.data.Merge(JObject.Parse(await search(page))["data"]);
 
                 int numberOfDownloads = jsonObject.totalSize;
                 count_download_file = 0;

@@ -1,8 +1,12 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using System.Threading.Tasks;
 using System.Windows.Forms;
+using Newtonsoft.Json.Linq;
 using Xunit;
 using static AutoStagement.Tests.Ui;
 
@@ -43,7 +47,7 @@ namespace AutoStagement.Tests
         }
 
         [Fact]
-        public async Task Rep_saves_the_dataStatus_1_uploads_sent_in_the_range_and_skips_loaded_ones_when_ticked()
+        public async Task Rep_saves_the_dataStatus_1_uploads_sent_in_the_range_from_every_page_and_skips_loaded_ones_when_ticked()
         {
             using (var form = LogIn("demo1234", "REP", 2, 5))
             {
@@ -59,7 +63,40 @@ namespace AutoStagement.Tests
                 Find<CheckBox>(form, "checkBox_rep_duplicate").Checked = true;
                 Assert.True(await form.Get_Rep_Report());
                 Assert.Equal(new[] { Rep + "6911002.xls", Rep + "6911006.xls" }, Saved(Rep));
+
+                // 3001 uploads sent on 2 Nov take two pages of 3000; those with dataStatus 1 are on both.
+                string stub = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../stubs/nhso/");
+                var data = JObject.Parse(File.ReadAllText(stub + "sample.json"));
+                data["uploads"] = JArray.FromObject(Enumerable.Range(1, 3001).Select(i => new { uploadId = i, hcode = "10999",
+                    filename = "F" + i, sendDate = "2026-11-02 08:00:00", loaded = "N", dataStatus = i % 1000 == 1 ? "1" : "0", hospRepId = "R" + i }));
+                File.WriteAllText("many.json", data.ToString());
+                var proxy = WebRequest.DefaultWebProxy;
+                var server = Process.Start("python3", $"{stub}server.py 18081 many.json {stub}certs/server.pem {stub}certs/server.key");
+                try
+                {
+                    for (int tries = 0; tries < 50 && !Listening(18081); tries++)
+                        System.Threading.Thread.Sleep(100);
+                    WebRequest.DefaultWebProxy = new WebProxy("127.0.0.1", 18081);
+                    Clear(Rep);
+                    Find<CheckBox>(form, "checkBox_rep_duplicate").Checked = false;
+                    Assert.True(await form.Get_Rep_Report());
+                    Assert.Equal(4, Saved(Rep).Length);
+                    Assert.Contains(Rep + "R1.xls", Saved(Rep));
+                    var bar = Find<ProgressBar>(form, "progressBar1");
+                    Assert.Equal(bar.Maximum, bar.Value);
+                }
+                finally
+                {
+                    WebRequest.DefaultWebProxy = proxy;
+                    server.Kill();
+                }
             }
+        }
+
+        static bool Listening(int port)
+        {
+            try { new TcpClient("127.0.0.1", port).Close(); return true; }
+            catch (SocketException) { return false; }
         }
 
         [Fact]
