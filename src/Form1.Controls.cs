@@ -22,15 +22,15 @@ namespace AutoStagement
 
         private void Form1_Load(object sender, EventArgs e)
         {
-            this.StartDate = this.dateTimePicker_start.Value.ToString("yyyy-MM-dd", (IFormatProvider) this._cultureEnInfo);
-            this.EndDate = this.dateTimePicker_end.Value.ToString("yyyy-MM-dd", (IFormatProvider) this._cultureEnInfo);
-            this.comboBox1.SelectedIndex = this.comboBox1.Items.IndexOf((object) "Authen Report");
+            this.StartDate = this.dateTimePicker_start.Value.ToString("yyyy-MM-dd", this._cultureEnInfo);
+            this.EndDate = this.dateTimePicker_end.Value.ToString("yyyy-MM-dd", this._cultureEnInfo);
+            this.comboBox1.SelectedIndex = this.comboBox1.Items.IndexOf("Authen Report");
             this.SetCombobox();
         }
 
-        private void dateTimePicker_start_ValueChanged(object sender, EventArgs e) => this.StartDate = this.dateTimePicker_start.Value.ToString("yyyy-MM-dd", (IFormatProvider) this._cultureEnInfo);
+        private void dateTimePicker_start_ValueChanged(object sender, EventArgs e) => this.StartDate = this.dateTimePicker_start.Value.ToString("yyyy-MM-dd", this._cultureEnInfo);
 
-        private void dateTimePicker_end_ValueChanged(object sender, EventArgs e) => this.EndDate = this.dateTimePicker_end.Value.ToString("yyyy-MM-dd", (IFormatProvider) this._cultureEnInfo);
+        private void dateTimePicker_end_ValueChanged(object sender, EventArgs e) => this.EndDate = this.dateTimePicker_end.Value.ToString("yyyy-MM-dd", this._cultureEnInfo);
 
         private void checkBox_lock_user_CheckedChanged(object sender, EventArgs e)
         {
@@ -70,23 +70,23 @@ namespace AutoStagement
                 if (registryKey2 == null)
                     registryKey2 = registryKey1.CreateSubKey("Software\\NhsoAuto");
                 if (registryKey2.GetValue("checkBox_lock_user") == null)
-                    registryKey2.SetValue("checkBox_lock_user", (object) "true");
+                    registryKey2.SetValue("checkBox_lock_user", "true");
                 else if (registryKey2.GetValue("checkBox_lock_user").ToString() == "true")
                     this.checkBox_lock_user.Checked = true;
                 else
                     this.checkBox_lock_user.Checked = false;
                 if (registryKey2.GetValue("username") == null)
-                    registryKey2.SetValue("username", (object) this.textBox_Username.Text);
+                    registryKey2.SetValue("username", this.textBox_Username.Text);
                 else if (registryKey2.GetValue("username").ToString().Length > 1)
                     this.textBox_Username.Text = registryKey2.GetValue("username").ToString();
                 else
-                    registryKey2.SetValue("username", (object) this.textBox_Username.Text);
+                    registryKey2.SetValue("username", this.textBox_Username.Text);
                 if (registryKey2.GetValue("password") == null)
-                    registryKey2.SetValue("password", (object) this.textBox_Password.Text);
+                    registryKey2.SetValue("password", this.textBox_Password.Text);
                 else if (registryKey2.GetValue("password").ToString().Length > 1)
                     this.textBox_Password.Text = Encoding.UTF8.GetString(ProtectedData.Unprotect(Convert.FromBase64String(registryKey2.GetValue("password").ToString()), null, DataProtectionScope.CurrentUser));
                 else
-                    registryKey2.SetValue("password", (object) this.textBox_Password.Text);
+                    registryKey2.SetValue("password", this.textBox_Password.Text);
             }
             catch (Exception ex)
             {
@@ -102,7 +102,7 @@ namespace AutoStagement
                 Microsoft.Win32.RegistryKey registryKey2 = registryKey1.OpenSubKey("Software\\NhsoAuto", true);
                 if (registryKey2 == null)
                     registryKey2 = registryKey1.CreateSubKey("Software\\NhsoAuto");
-                registryKey2.SetValue(key, (object) value);
+                registryKey2.SetValue(key, value);
             }
             catch (Exception ex)
             {
@@ -141,8 +141,8 @@ namespace AutoStagement
             {
                 this.comboBox2.Enabled = true;
                 this.comboBox3.Enabled = true;
-                this.comboBox2.SelectedIndex = this.comboBox2.Items.IndexOf((object) "UCS");
-                this.comboBox3.SelectedIndex = this.comboBox3.Items.IndexOf((object) "OPD");
+                this.comboBox2.SelectedIndex = this.comboBox2.Items.IndexOf("UCS");
+                this.comboBox3.SelectedIndex = this.comboBox3.Items.IndexOf("OPD");
                 this.dateTimePicker_end.Enabled = false;
                 this.checkBox_rep_duplicate.Enabled = false;
             }
@@ -169,16 +169,16 @@ namespace AutoStagement
             if (this.comboBox2.SelectedItem.ToString() == "UCS")
             {
                 this.comboBox3.Items.Clear();
-                this.comboBox3.Items.Add((object) "OPD");
-                this.comboBox3.Items.Add((object) "IPD");
-                this.comboBox3.SelectedIndex = this.comboBox3.Items.IndexOf((object) "OPD");
+                this.comboBox3.Items.Add("OPD");
+                this.comboBox3.Items.Add("IPD");
+                this.comboBox3.SelectedIndex = this.comboBox3.Items.IndexOf("OPD");
             }
             else
             {
                 this.comboBox3.Items.Clear();
-                this.comboBox3.Items.Add((object) "1.พึ่งรับ");
-                this.comboBox3.Items.Add((object) "2.พึ่งจ่าย");
-                this.comboBox3.SelectedIndex = this.comboBox3.Items.IndexOf((object) "1.พึ่งรับ");
+                this.comboBox3.Items.Add("1.พึ่งรับ");
+                this.comboBox3.Items.Add("2.พึ่งจ่าย");
+                this.comboBox3.SelectedIndex = this.comboBox3.Items.IndexOf("1.พึ่งรับ");
             }
         }
 
@@ -191,7 +191,7 @@ namespace AutoStagement
                 httpWebRequest.Method = "POST";
                 httpWebRequest.Accept = "application/json, text/plain, */*";
                 httpWebRequest.ContentType = "application/json";
-                httpWebRequest.ContentLength = (long) bytes.Length;
+                httpWebRequest.ContentLength = bytes.Length;
                 using (Stream requestStream = httpWebRequest.GetRequestStream())
                     requestStream.Write(bytes, 0, bytes.Length);
                 HttpWebResponse response = (HttpWebResponse) httpWebRequest.GetResponse();
@@ -215,10 +215,10 @@ namespace AutoStagement
                 httpWebRequest.Method = "POST";
                 httpWebRequest.Accept = "application/json, text/plain, */*";
                 httpWebRequest.ContentType = "application/json";
-                httpWebRequest.ContentLength = (long) bytes.Length;
+                httpWebRequest.ContentLength = bytes.Length;
                 using (Stream requestStream = httpWebRequest.GetRequestStream())
                     requestStream.Write(bytes, 0, bytes.Length);
-                return new StreamReader(((HttpWebResponse) httpWebRequest.GetResponse()).GetResponseStream()).ReadToEnd();
+                return new StreamReader(httpWebRequest.GetResponse().GetResponseStream()).ReadToEnd();
             }
             catch (Exception ex)
             {
@@ -236,11 +236,11 @@ namespace AutoStagement
                 httpWebRequest.Method = "POST";
                 httpWebRequest.Accept = "application/json, text/plain, */*";
                 httpWebRequest.ContentType = "application/json";
-                httpWebRequest.ContentLength = (long) bytes.Length;
+                httpWebRequest.ContentLength = bytes.Length;
                 httpWebRequest.Headers.Add("Authorization", "Bearer " + Token);
                 using (Stream requestStream = httpWebRequest.GetRequestStream())
                     requestStream.Write(bytes, 0, bytes.Length);
-                return new StreamReader(((HttpWebResponse) httpWebRequest.GetResponse()).GetResponseStream()).ReadToEnd();
+                return new StreamReader(httpWebRequest.GetResponse().GetResponseStream()).ReadToEnd();
             }
             catch (Exception ex)
             {
@@ -260,7 +260,7 @@ namespace AutoStagement
             }
             catch (Exception ex)
             {
-                Console.WriteLine("Exception caught in process: {0}", (object) ex);
+                Console.WriteLine("Exception caught in process: {0}", ex);
                 return false;
             }
         }
@@ -346,11 +346,11 @@ namespace AutoStagement
             this.label2.TabIndex = 4;
             this.label2.Text = "วันสิ้นสุด";
             // groupBox1
-            this.groupBox1.Controls.Add((Control) this.checkBox_lock_user);
-            this.groupBox1.Controls.Add((Control) this.label4);
-            this.groupBox1.Controls.Add((Control) this.label3);
-            this.groupBox1.Controls.Add((Control) this.textBox_Password);
-            this.groupBox1.Controls.Add((Control) this.textBox_Username);
+            this.groupBox1.Controls.Add(this.checkBox_lock_user);
+            this.groupBox1.Controls.Add(this.label4);
+            this.groupBox1.Controls.Add(this.label3);
+            this.groupBox1.Controls.Add(this.textBox_Password);
+            this.groupBox1.Controls.Add(this.textBox_Username);
             this.groupBox1.Font = new Font("TH Sarabun New", 12.75f);
             this.groupBox1.Location = new Point(12, 14);
             this.groupBox1.Margin = new Padding(3, 5, 3, 5);
@@ -409,18 +409,18 @@ namespace AutoStagement
             this.button2.UseVisualStyleBackColor = true;
             this.button2.Click += new EventHandler(this.button2_Click);
             // groupBox2
-            this.groupBox2.Controls.Add((Control) this.label9);
-            this.groupBox2.Controls.Add((Control) this.label7);
-            this.groupBox2.Controls.Add((Control) this.comboBox3);
-            this.groupBox2.Controls.Add((Control) this.comboBox2);
-            this.groupBox2.Controls.Add((Control) this.checkBox_rep_duplicate);
-            this.groupBox2.Controls.Add((Control) this.comboBox1);
-            this.groupBox2.Controls.Add((Control) this.label5);
-            this.groupBox2.Controls.Add((Control) this.button1);
-            this.groupBox2.Controls.Add((Control) this.dateTimePicker_start);
-            this.groupBox2.Controls.Add((Control) this.dateTimePicker_end);
-            this.groupBox2.Controls.Add((Control) this.label2);
-            this.groupBox2.Controls.Add((Control) this.label1);
+            this.groupBox2.Controls.Add(this.label9);
+            this.groupBox2.Controls.Add(this.label7);
+            this.groupBox2.Controls.Add(this.comboBox3);
+            this.groupBox2.Controls.Add(this.comboBox2);
+            this.groupBox2.Controls.Add(this.checkBox_rep_duplicate);
+            this.groupBox2.Controls.Add(this.comboBox1);
+            this.groupBox2.Controls.Add(this.label5);
+            this.groupBox2.Controls.Add(this.button1);
+            this.groupBox2.Controls.Add(this.dateTimePicker_start);
+            this.groupBox2.Controls.Add(this.dateTimePicker_end);
+            this.groupBox2.Controls.Add(this.label2);
+            this.groupBox2.Controls.Add(this.label1);
             this.groupBox2.Location = new Point(278, 14);
             this.groupBox2.Name = "groupBox2";
             this.groupBox2.Size = new Size(357, 146);
@@ -435,7 +435,7 @@ namespace AutoStagement
             this.comboBox1.Name = "comboBox1";
             this.comboBox1.Size = new Size(97, 31);
             this.comboBox1.TabIndex = 8;
-            this.comboBox1.Tag = (object) "เลือกการทำงาน";
+            this.comboBox1.Tag = "เลือกการทำงาน";
             this.comboBox1.SelectedIndexChanged += new EventHandler(this.comboBox1_SelectedIndexChanged);
             // label5
             this.label5.AutoSize = true;
@@ -494,7 +494,7 @@ namespace AutoStagement
             this.comboBox2.Name = "comboBox2";
             this.comboBox2.Size = new Size(89, 31);
             this.comboBox2.TabIndex = 13;
-            this.comboBox2.Tag = (object) "เลือกการทำงาน";
+            this.comboBox2.Tag = "เลือกการทำงาน";
             this.comboBox2.SelectedIndexChanged += new EventHandler(this.comboBox2_SelectedIndexChanged);
             // comboBox3
             this.comboBox3.FormattingEnabled = true;
@@ -503,7 +503,7 @@ namespace AutoStagement
             this.comboBox3.Name = "comboBox3";
             this.comboBox3.Size = new Size(89, 31);
             this.comboBox3.TabIndex = 14;
-            this.comboBox3.Tag = (object) "เลือกการทำงาน";
+            this.comboBox3.Tag = "เลือกการทำงาน";
             // label7
             this.label7.AutoSize = true;
             this.label7.Font = new Font("TH Sarabun New", 12.75f, FontStyle.Regular, GraphicsUnit.Point, (byte) 222);
@@ -524,14 +524,14 @@ namespace AutoStagement
             this.AutoScaleDimensions = new SizeF(6f, 23f);
             this.AutoScaleMode = AutoScaleMode.Font;
             this.ClientSize = new Size(644, 187);
-            this.Controls.Add((Control) this.label_s);
-            this.Controls.Add((Control) this.label8);
-            this.Controls.Add((Control) this.label_p);
-            this.Controls.Add((Control) this.label6);
-            this.Controls.Add((Control) this.progressBar1);
-            this.Controls.Add((Control) this.groupBox2);
-            this.Controls.Add((Control) this.button2);
-            this.Controls.Add((Control) this.groupBox1);
+            this.Controls.Add(this.label_s);
+            this.Controls.Add(this.label8);
+            this.Controls.Add(this.label_p);
+            this.Controls.Add(this.label6);
+            this.Controls.Add(this.progressBar1);
+            this.Controls.Add(this.groupBox2);
+            this.Controls.Add(this.button2);
+            this.Controls.Add(this.groupBox1);
             this.Font = new Font("TH Sarabun New", 12.75f);
             this.FormBorderStyle = FormBorderStyle.FixedDialog;
             this.Margin = new Padding(3, 5, 3, 5);
