@@ -196,7 +196,7 @@ namespace AutoStagement
                     requestStream.Write(bytes, 0, bytes.Length);
                 HttpWebResponse response = (HttpWebResponse) httpWebRequest.GetResponse();
                 string end = new StreamReader(response.GetResponseStream()).ReadToEnd();
-                this.SeasonIDKey = response.Headers.Get("Set-Cookie");
+                this.SessionIDKey = response.Headers.Get("Set-Cookie");
                 return end;
             }
             catch (Exception ex)

@@ -45,7 +45,7 @@ namespace AutoStagement
         private System.Windows.Forms.ComboBox comboBox2;
 
         private string UserToken = "";
-        private string SeasonIDKey = "";
+        private string SessionIDKey = "";
         private string Authen_UserToken = "";
         private string Rep_User_Info_url = "https://eclaim.nhso.go.th/Client/backend/api/auth/info";
         private string REP_download_url = "https://eclaim.nhso.go.th/eclaimapi/invoice/InvoiceReportExcelAction.do?status=excel&filename=";
@@ -111,13 +111,13 @@ namespace AutoStagement
                 progressBar1.Maximum = roundJob + 1;
                 for (int i = 0; i < roundJob + 1; i++)
                 {
-                    if (SeasonIDKey.Length > 0)
+                    if (SessionIDKey.Length > 0)
                     {
                         count_download_file++;
                         label_s.Text = count_download_file.ToString();
                         progressBar1.Value = count_download_file;
                         string date = dateTimePicker_start.Value.AddDays(i).ToString("yyyy-MM-dd", _cultureEnInfo);
-                        await Get_file_Authen_report(SeasonIDKey, date);
+                        await Get_file_Authen_report(SessionIDKey, date);
                     }
                 }
 
@@ -282,7 +282,7 @@ namespace AutoStagement
                 {
                     var streamReader = new StreamReader(httpResponse.GetResponseStream() ?? throw new InvalidOperationException());
                     response = streamReader.ReadToEnd();
-                    SeasonIDKey = httpResponse.Headers.Get("Set-Cookie");
+                    SessionIDKey = httpResponse.Headers.Get("Set-Cookie");
                 }
 
                 sw.Stop();
