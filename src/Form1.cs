@@ -74,7 +74,7 @@ namespace AutoStagement
         {
             if (comboBox1.SelectedItem.ToString() == "Authen Report")
             {
-                bool result_login = await Get_authenreport_shedule();
+                bool result_login = await Get_authenreport_schedule();
                 if (!result_login)
                 {
                     MessageBox.Show("Login ไม่สำเร็จกรุณาตรวจสอบ Username Password", "Login Error", MessageBoxButtons.OK);
@@ -99,7 +99,7 @@ namespace AutoStagement
             }
         }
 
-        public async Task<bool> Get_authenreport_shedule()
+        public async Task<bool> Get_authenreport_schedule()
         {
 
             count_download_file = 0;

@@ -38,7 +38,7 @@ namespace AutoStagement.Tests
             using (var form = LogIn("demo1234", "Authen Report", 2, 4))
             {
                 Clear(Authen);
-                Assert.True(await form.Get_authenreport_shedule());
+                Assert.True(await form.Get_authenreport_schedule());
                 Assert.Equal(new[] { "PP1000000001", "PP1000000002" }, Codes("2026-11-02"));
                 Assert.Equal(new[] { "PP1000000004" }, Codes("2026-11-03"));
                 Assert.Equal(new[] { "PP1000000005" }, Codes("2026-11-04"));
@@ -127,7 +127,7 @@ namespace AutoStagement.Tests
             Clear(Rep);
             Clear(Stmt);
             using (var form = LogIn("wrong", "Authen Report", 2, 4))
-                Assert.False(await form.Get_authenreport_shedule());
+                Assert.False(await form.Get_authenreport_schedule());
             using (var form = LogIn("wrong", "REP", 2, 5))
                 Assert.False(await form.Get_Rep_Report());
             using (var form = LogIn("wrong", "Stagement", 2, 2))
