@@ -182,7 +182,7 @@ namespace AutoStagement
             }
         }
 
-        public async Task<string> makereportreqeust(string Url, string Data)
+        public async Task<string> makeReportRequest(string Url, string Data)
         {
             try
             {
@@ -195,9 +195,9 @@ namespace AutoStagement
                 using (Stream requestStream = httpWebRequest.GetRequestStream())
                     requestStream.Write(bytes, 0, bytes.Length);
                 HttpWebResponse response = (HttpWebResponse) httpWebRequest.GetResponse();
-                string end = new StreamReader(response.GetResponseStream()).ReadToEnd();
+                string result = new StreamReader(response.GetResponseStream()).ReadToEnd();
                 this.SessionIDKey = response.Headers.Get("Set-Cookie");
-                return end;
+                return result;
             }
             catch (Exception ex)
             {
@@ -206,7 +206,7 @@ namespace AutoStagement
             }
         }
 
-        public async Task<string> makestagementreqeust(string Url, string Data)
+        public async Task<string> makeStagementRequest(string Url, string Data)
         {
             try
             {
@@ -227,7 +227,7 @@ namespace AutoStagement
             }
         }
 
-        public async Task<string> makeStageMentreqeust(string Url, string Data, string Token)
+        public async Task<string> makeStagementRequest(string Url, string Data, string Token)
         {
             try
             {

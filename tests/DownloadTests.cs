@@ -43,8 +43,8 @@ namespace AutoStagement.Tests
                 Assert.Equal(new[] { "PP1000000004" }, Codes("2026-11-03"));
                 Assert.Equal(new[] { "PP1000000005" }, Codes("2026-11-04"));
                 Assert.Equal(3, Saved(Authen).Length);
-                // makereportreqeust keeps the reply whatever the order and count of its headers.
-                Assert.StartsWith("{", await form.makereportreqeust("https://authenservice.nhso.go.th/authencode/public/api/authen-by-username",
+                // makeReportRequest keeps the reply whatever the order and count of its headers.
+                Assert.StartsWith("{", await form.makeReportRequest("https://authenservice.nhso.go.th/authencode/public/api/authen-by-username",
                     "{\"username\":\"demo\",\"password\":\"demo1234\"}"));
             }
         }
