@@ -249,7 +249,7 @@ namespace AutoStagement
             }
         }
 
-        public async Task<bool> Donloadfle(string filedir, string fileName, byte[] byteArray)
+        public async Task<bool> SaveFile(string filedir, string fileName, byte[] byteArray)
         {
             try
             {
