@@ -15,10 +15,10 @@ namespace AutoStagement
                 var data = new LoginUser { username = username, password = password };
                 string jsonin = JsonConvert.SerializeObject(data);
                 var response = await SendRequest(jsonin, authen_authurl);
-                var jordan = JsonConvert.DeserializeObject<dynamic>(response);
-                hcode = jordan.principal.org.code;
-                province_code = jordan.principal.org.province.id;
-                zone_code = jordan.principal.org.province.zone.id;
+                var loginRsp = JsonConvert.DeserializeObject<dynamic>(response);
+                hcode = loginRsp.principal.org.code;
+                province_code = loginRsp.principal.org.province.id;
+                zone_code = loginRsp.principal.org.province.zone.id;
 
                 return response;
             }

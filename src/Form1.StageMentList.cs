@@ -23,7 +23,7 @@ namespace AutoStagement
                 string type = "";
                 string data_json = "";
                 string document_no = "";
-                string url_z_stmt_d = "";
+                string stmt_download_url = "";
                 count_download_file = 0;
 
                 if(comboBox2.SelectedItem.ToString() == "UCS")
@@ -36,7 +36,7 @@ namespace AutoStagement
                     {
                         type = "2";
                     }
-                    url_z_stmt_d = "https://eclaim.nhso.go.th/eclaimapi/sev_ucs/statementUCSDownloadAction.do?service_token=ucs&document_no=";
+                    stmt_download_url = "https://eclaim.nhso.go.th/eclaimapi/sev_ucs/statementUCSDownloadAction.do?service_token=ucs&document_no=";
                     data_json = "{\"hcode\":\"" + hcode + "\",\"statementModel\":{\"serviceToken\":\"ucs\",\"gyear\":" + gYear + ",\"hcode\":\"" + hcode + "\",\"stmtPeriod\":\"\"," +
                                 "\"orgtype\":null,\"username\":\"" + thainame + "\",\"orgType\":\"H\",\"org\":\"" + hcode + "\",\"flag\":\"2\",\"personType\":\"" + type + "\",\"gmonth\":\"" + gMonth + "\"}}";
                 }
@@ -95,24 +95,24 @@ namespace AutoStagement
                     document_no = "";
                     if (comboBox2.SelectedItem.ToString() == "UCS")
                     {
-                        url_z_stmt_d = "https://eclaim.nhso.go.th/eclaimapi/sev_ucs/statementUCSDownloadAction.do?service_token=ucs&document_no=";
-                        url_z_stmt_d = url_z_stmt_d + record.documentNo + "&person_type=" + record.personType + "&hcode=" + hcode + "&org_type=H&month=" + record.gmonth + "&hname=" + record.hname + "&province_name=" + record.provinceName + "&user=" + thainame;
+                        stmt_download_url = "https://eclaim.nhso.go.th/eclaimapi/sev_ucs/statementUCSDownloadAction.do?service_token=ucs&document_no=";
+                        stmt_download_url = stmt_download_url + record.documentNo + "&person_type=" + record.personType + "&hcode=" + hcode + "&org_type=H&month=" + record.gmonth + "&hname=" + record.hname + "&province_name=" + record.provinceName + "&user=" + thainame;
                         document_no = record.documentNo;
-                        await Get_file_Stmt_report(url_z_stmt_d, "UCS_" + document_no);
+                        await Get_file_Stmt_report(stmt_download_url, "UCS_" + document_no);
                     }
                     else if (comboBox2.SelectedItem.ToString() == "HPV")
                     {
-                        url_z_stmt_d = "https://eclaim.nhso.go.th/eclaimapi/sev_hpv/DownloadExcelPage.do?service_token=hpv&return_gyear=" + record.valueGyear;
-                        url_z_stmt_d = url_z_stmt_d + "&TYPE_STMT=" + type + "&org_type=H&org=" + hcode + "&return_stmt_period=" + record.stmtPeriod + "&user=" + thainame;
+                        stmt_download_url = "https://eclaim.nhso.go.th/eclaimapi/sev_hpv/DownloadExcelPage.do?service_token=hpv&return_gyear=" + record.valueGyear;
+                        stmt_download_url = stmt_download_url + "&TYPE_STMT=" + type + "&org_type=H&org=" + hcode + "&return_stmt_period=" + record.stmtPeriod + "&user=" + thainame;
                         document_no = record.stmtPeriod;
-                        await Get_file_Stmt_report(url_z_stmt_d, "HPV_" + document_no);
+                        await Get_file_Stmt_report(stmt_download_url, "HPV_" + document_no);
                     }
                     else if (comboBox2.SelectedItem.ToString() == "OP43")
                     {
-                        url_z_stmt_d = "https://eclaim.nhso.go.th/eclaimapi/sev_op43/DownloadExcelPage.do?service_token=op43&return_gyear=" + record.valueGyear;
-                        url_z_stmt_d = url_z_stmt_d + "&TYPE_STMT=" + type + "&org_type=H&org=" + hcode + "&return_stmt_period=" + record.stmtPeriod + "&user=" + thainame;
+                        stmt_download_url = "https://eclaim.nhso.go.th/eclaimapi/sev_op43/DownloadExcelPage.do?service_token=op43&return_gyear=" + record.valueGyear;
+                        stmt_download_url = stmt_download_url + "&TYPE_STMT=" + type + "&org_type=H&org=" + hcode + "&return_stmt_period=" + record.stmtPeriod + "&user=" + thainame;
                         document_no = record.stmtPeriod;
-                        await Get_file_Stmt_report(url_z_stmt_d, "OP43_" + document_no);
+                        await Get_file_Stmt_report(stmt_download_url, "OP43_" + document_no);
                     }
                 }
 

@@ -215,13 +215,13 @@ namespace AutoStagement
                 return false;
             }
         }
-        public async Task<bool> Get_file_Stmt_report(string download_urlx, string filename)
+        public async Task<bool> Get_file_Stmt_report(string download_url, string filename)
         {
             try
             {
                 WebClient webClient = new WebClient();
 
-                byte[] file = webClient.DownloadData(download_urlx);
+                byte[] file = webClient.DownloadData(download_url);
                 await ByteArrayToFile("Stmt_" + filename + ".xls", file, Stmt_report_dir);
                 return true;
             }
