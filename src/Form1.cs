@@ -236,15 +236,13 @@ namespace AutoStagement
             await Task.Factory.StartNew(delegate
             {
                 //check dir exits
-                string n_path = filedir;
-                bool exists = Directory.Exists(n_path);
-                if (!exists)
+                if (!Directory.Exists(filedir))
                 {
-                    Directory.CreateDirectory(n_path);
+                    Directory.CreateDirectory(filedir);
                 }
                 try
                 {
-                    File.WriteAllBytes(n_path + fileName, byteArray);
+                    File.WriteAllBytes(filedir + fileName, byteArray);
                     return true;
                 }
                 catch (Exception ex)
@@ -311,8 +309,7 @@ namespace AutoStagement
             {
                 using (var streamReader = new StreamReader(httpResponse.GetResponseStream()))
                 {
-                    string result = streamReader.ReadToEnd();
-                    response = result;
+                    response = streamReader.ReadToEnd();
                 }
             }
 
@@ -336,8 +333,7 @@ namespace AutoStagement
             {
                 using (var streamReader = new StreamReader(httpResponse.GetResponseStream()))
                 {
-                    string result = streamReader.ReadToEnd();
-                    response = result;
+                    response = streamReader.ReadToEnd();
                 }
             }
 
